@@ -551,9 +551,9 @@ namespace LANLauncher
             settings.AddSetting("Command Line", "", commandlineTextbox, null);
             settings.LoadFromFile();
 
-            // Only the drive letter is taken from the system directory. For example,
-            // "C:\Windows\system32" gives "C:\Windows\Microsoft.NET\DirectX for Managed Code".
-            string directXLocation = System.Environment.SystemDirectory[0] + @":\Windows\Microsoft.NET\DirectX for Managed Code";
+            // The folder lies under the Windows folder, so "C:\Windows" gives
+            // "C:\Windows\Microsoft.NET\DirectX for Managed Code".
+            string directXLocation = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Windows) + @"\Microsoft.NET\DirectX for Managed Code";
             if (!Directory.Exists(directXLocation))
             {
                 //show message box informing user that DirectX isn't up to date (required for launcher)

@@ -317,6 +317,14 @@ namespace LANLauncher
         /// </summary>
         public static Dictionary<string, string> manualLocalisations = new Dictionary<string, string>(); 
 
+        /// <summary>
+        /// Same text as Setting.AddValue puts into a combo box: a key found nowhere comes back as it is.
+        /// </summary>
+        public static string LocaliseString(string _str)
+        {
+            return LocaliseString(_str, true);
+        }
+
         public static string LocaliseString(string _str, bool _allowUnlocalised)
         {
             // Empty keys return empty text. A null key throws here.
