@@ -307,8 +307,9 @@ namespace LANLauncher
             }
         }
         /// <summary>
-        /// Setting SelectedIndex at the end of this handler raises this event again. The suppress
-        /// flag makes that nested call return at once instead of re-localising in a loop.
+        /// Re-localising the settings and setting SelectedIndex at the end of this handler raise
+        /// this event again. The suppress flag makes those nested calls return at once instead of
+        /// re-localising in a loop.
         /// </summary>
         void languagesComboBox_SelectedValueChanged(object sender, EventArgs e)
         {
@@ -317,14 +318,15 @@ namespace LANLauncher
             int selectedIndex = languagesComboBox.SelectedIndex;
             Setting setting = settings.GetSetting("Language");
             // The displayed text is mapped back to its English key to match the dictionary.
-            // WorkingValue then stores the short code, e.g. "FRA".
+            // WorkingValue stores that key, e.g. "French", which the settings file, the next
+            // start, the splash screen and the readme lookup read back.
             string delocalisedValue = setting.DelocaliseValue(languagesComboBox.SelectedItem.ToString());
 
             foreach (KeyValuePair<string, string> pair in languages)
             {
                 if (delocalisedValue == pair.Key)
                 {
-                    setting.WorkingValue = pair.Value;
+                    setting.WorkingValue = pair.Key;
                     StringLocaliser.language = pair.Value;                  //change the localisation language
                     LocaliseControl(this);                                  //re-localise the control
                     #region Fancy Update Installation Button Stuffs
@@ -339,9 +341,10 @@ namespace LANLauncher
                         launchGameButton.Text = StringLocaliser.LocaliseString("launchGameButton");
                     }
                     #endregion
+                    // Re-localising selects the chosen entry again, which raises this event too.
+                    suppress = true;
                     settings.LocaliseSettings();                            //localise all settings
                     settings.SetSettingsNeedSaved();                        //tell the settings class I've changed stuff
-                    suppress = true;
                     // Puts back the index captured before re-localising, so the box keeps showing
                     // the entry the player picked.
                     languagesComboBox.SelectedIndex = selectedIndex;
@@ -512,6 +515,8 @@ namespace LANLauncher
             this.quitButton = new System.Windows.Forms.Button();
             this.languagesComboBox = new System.Windows.Forms.ComboBox();
             this.readmeButton = new System.Windows.Forms.Button();
+            this.saveFolderButton = new System.Windows.Forms.Button();
+            this.rockstarWebsiteButton = new System.Windows.Forms.Button();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.launchGameButton = new System.Windows.Forms.Button();
@@ -581,6 +586,34 @@ namespace LANLauncher
             this.readmeButton.Text = "README";
             this.readmeButton.UseVisualStyleBackColor = true;
             this.readmeButton.Click += new System.EventHandler(this.readmeButton_Click);
+            // 
+            // saveFolderButton
+            // 
+            this.saveFolderButton.BackgroundImage = global::LANLauncher.Properties.Resources.Button;
+            this.saveFolderButton.FlatAppearance.BorderColor = System.Drawing.Color.Black;
+            this.saveFolderButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.saveFolderButton.ForeColor = System.Drawing.Color.White;
+            this.saveFolderButton.Location = new System.Drawing.Point(270, 281);
+            this.saveFolderButton.Name = "saveFolderButton";
+            this.saveFolderButton.Size = new System.Drawing.Size(134, 30);
+            this.saveFolderButton.TabIndex = 16;
+            this.saveFolderButton.Text = "SAVEFOLDER";
+            this.saveFolderButton.UseVisualStyleBackColor = true;
+            this.saveFolderButton.Click += new System.EventHandler(this.saveFolderButton_Click);
+            // 
+            // rockstarWebsiteButton
+            // 
+            this.rockstarWebsiteButton.BackgroundImage = global::LANLauncher.Properties.Resources.Button;
+            this.rockstarWebsiteButton.FlatAppearance.BorderColor = System.Drawing.Color.Black;
+            this.rockstarWebsiteButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.rockstarWebsiteButton.ForeColor = System.Drawing.Color.White;
+            this.rockstarWebsiteButton.Location = new System.Drawing.Point(270, 339);
+            this.rockstarWebsiteButton.Name = "rockstarWebsiteButton";
+            this.rockstarWebsiteButton.Size = new System.Drawing.Size(134, 30);
+            this.rockstarWebsiteButton.TabIndex = 17;
+            this.rockstarWebsiteButton.Text = "WEBSITE";
+            this.rockstarWebsiteButton.UseVisualStyleBackColor = true;
+            this.rockstarWebsiteButton.Click += new System.EventHandler(this.rockstarWebsiteButton_Click);
             // 
             // toolTip
             // 
@@ -677,7 +710,7 @@ namespace LANLauncher
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Black;
-            this.ClientSize = new System.Drawing.Size(416, 280);
+            this.ClientSize = new System.Drawing.Size(416, 396);
             this.ControlBox = false;
             this.Controls.Add(this.scPatchStatusLabel);
             this.Controls.Add(this.gamePatchStatusLabel);
@@ -687,6 +720,8 @@ namespace LANLauncher
             this.Controls.Add(this.LANGUAGE);
             this.Controls.Add(this.languagesComboBox);
             this.Controls.Add(this.readmeButton);
+            this.Controls.Add(this.saveFolderButton);
+            this.Controls.Add(this.rockstarWebsiteButton);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.quitButton);
             this.Controls.Add(this.optionsButton);
@@ -743,6 +778,8 @@ namespace LANLauncher
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.ComboBox languagesComboBox;
         private System.Windows.Forms.Button readmeButton;
+        private System.Windows.Forms.Button saveFolderButton;
+        private System.Windows.Forms.Button rockstarWebsiteButton;
         private System.Windows.Forms.ToolTip toolTip;
         private System.Windows.Forms.Label LANGUAGE;
         private System.Windows.Forms.ComboBox keyboardComboBox;

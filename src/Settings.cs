@@ -114,6 +114,8 @@ namespace LANLauncher
 
             // Overwrites the whole file, so lines for names not in the list are dropped.
             StreamWriter w = new StreamWriter(iniDirPath + (@"\settings.ini"));
+            // CRLF on every system, as LoadFromFile splits lines on "\r".
+            w.NewLine = "\r\n";
             w.WriteLine("[LANSettings]");
             foreach (Setting s in this.settings)
             {

@@ -133,12 +133,23 @@ namespace LANLauncher.Tests
         protected static void WhenOpen(string typeName, Action<Form> handle, Action action)
         {
             var seen = new HashSet<Form>();
+            Exception error = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                     if (form.GetType().Name == typeName && form.Visible && seen.Add(form))
-                        handle(form);
+                    {
+                        try
+                        {
+                            handle(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            error = error ?? ex;
+                            form.Close();
+                        }
+                    }
             };
             timer.Start();
             try
@@ -149,6 +160,13 @@ namespace LANLauncher.Tests
             {
                 timer.Dispose();
             }
+            if (error != null)
+                throw error;
+        }
+
+        protected static List<string> Items(ComboBox box)
+        {
+            return box.Items.Cast<object>().Select(item => item.ToString()).ToList();
         }
 
         /// <summary>Runs action, answers each message box it shows, and returns their texts.</summary>
