@@ -88,7 +88,8 @@ namespace LANLauncher
                 if (AttachedControl is ComboBox)
                 {
                     ComboBox tempcontrol = (ComboBox)AttachedControl;
-                    tempcontrol.SelectedItem = WorkingValue;
+                    // The box lists the localised texts, as in ResetToDefault.
+                    tempcontrol.SelectedItem = StringLocaliser.LocaliseString(WorkingValue, true);
                 }
                 else if (AttachedControl is TextBox)
                 {

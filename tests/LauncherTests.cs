@@ -11,26 +11,10 @@ namespace LANLauncher.Tests
 {
     public class LauncherTests : Sandbox
     {
-        string Log { get { return Path.Combine(Folder, "started.log"); } }
-
         static void Main(params string[] args)
         {
             typeof(LauncherForm).Assembly.GetType("LANLauncher.Program")
                 .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
-        }
-
-        /// <summary>
-        /// An install folder holding the stand-in game, which writes LANoire.txt there, and a
-        /// launcher that logs its start.
-        /// </summary>
-        string InstallGame()
-        {
-            string dir = Path.Combine(Folder, "game");
-            Directory.CreateDirectory(dir);
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Sandbox).Assembly.Location), "LANoire.exe"), Path.Combine(dir, "LANoire.exe"));
-            Script(Path.Combine(dir, "LANLauncher.exe"), Log);
-            Install(dir);
-            return dir;
         }
 
         [Fact]
@@ -115,8 +99,7 @@ namespace LANLauncher.Tests
         public void LaunchStartsGameWithCommandLineThenSplash()
         {
             string dir = InstallGame();
-            Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile));
-            File.WriteAllText(SettingsFile, "[LANSettings]\r\nCommand Line:-windowed\r\n");
+            SaveSettings("Command Line:-windowed\n");
 
             var form = ShowLauncher();
             Get<ComboBox>(form, "keyboardComboBox").SelectedItem = "US";
@@ -143,8 +126,7 @@ namespace LANLauncher.Tests
         [Fact]
         public void SplashShowsSavedLanguageAndClosesWithoutGame()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile));
-            File.WriteAllText(SettingsFile, "[LANSettings]\r\nLanguage:French\r\n");
+            SaveSettings("Language:French\n");
 
             var splash = Track(new SplashScreen("Loading"));
             Assert.Equal("(Chargement...)", Get<Label>(splash, "splashScreenMessage").Text);
@@ -170,8 +152,7 @@ namespace LANLauncher.Tests
             Assert.Equal("Le jeux n'est pas installé", Get<Button>(form, "launchGameButton").Text);
             Assert.Equal("Quitter", Get<Button>(form, "quitButton").Text);
             Assert.Equal("Français", box.SelectedItem);
-            Click(form, "quitButton");
-            Assert.False(form.Visible);
+            Quit(form);
             Assert.Contains("Language:French", File.ReadAllText(SettingsFile));
 
             StringLocaliser.language = "ENG";
@@ -205,7 +186,7 @@ namespace LANLauncher.Tests
             Assert.Equal(new[] { "UK", "US", "FR", "IT", "DE", "ES" }, Items(box));
 
             box.SelectedItem = "IT";
-            Click(form, "quitButton");
+            Quit(form);
             Assert.Contains("Keyboard:IT", File.ReadAllText(SettingsFile));
 
             form = ShowLauncher();

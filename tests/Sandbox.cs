@@ -21,7 +21,7 @@ namespace LANLauncher.Tests
     {
         protected const string GameKey = "Software\\Wow6432Node\\Rockstar Games\\L.A. Noire";
         const string PlainGameKey = "Software\\Rockstar Games\\L.A. Noire";
-        static readonly string[] keys = { "Software", "Software\\Wow6432Node", "Software\\Wow6432Node\\Rockstar Games", GameKey, "Software\\Rockstar Games", PlainGameKey };
+        static readonly string[] keys = { "Software\\Wow6432Node", "Software\\Wow6432Node\\Rockstar Games", GameKey, "Software\\Rockstar Games", PlainGameKey };
         protected static readonly string DirectXFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\Microsoft.NET\DirectX for Managed Code";
         protected static readonly string Documents = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         protected static readonly string SettingsFile = Documents + @"\Rockstar Games\L.A. Noire\settings.ini";
@@ -49,7 +49,12 @@ namespace LANLauncher.Tests
         public void Dispose()
         {
             foreach (Form form in forms)
+            {
+                // The launcher never disposes its Options dialog; left to the finalizer, it throws.
+                if (form is LauncherForm)
+                    Get<Form>(form, "optionsForm").Dispose();
                 form.Dispose();
+            }
             Environment.CurrentDirectory = oldFolder;
             Directory.Delete(Folder, true);
             for (int i = keys.Length - 1; i >= 0; i--)
@@ -74,6 +79,28 @@ namespace LANLauncher.Tests
         {
             using (var key = Registry.LocalMachine.OpenSubKey(path))
                 return key == null ? null : key.GetValue("InstallDir");
+        }
+
+        protected string Log { get { return Path.Combine(Folder, "started.log"); } }
+
+        /// <summary>
+        /// An install folder holding the stand-in game, which writes LANoire.txt there, and a
+        /// launcher that logs its start.
+        /// </summary>
+        protected string InstallGame()
+        {
+            string dir = Path.Combine(Folder, "game");
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Sandbox).Assembly.Location), "LANoire.exe"), Path.Combine(dir, "LANoire.exe"));
+            Script(Path.Combine(dir, "LANLauncher.exe"), Log);
+            Install(dir);
+            return dir;
+        }
+
+        protected static void SaveSettings(string lines)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile));
+            File.WriteAllText(SettingsFile, "[LANSettings]\r\n" + lines.Replace("\n", "\r\n"));
         }
 
         /// <summary>Records an install folder as the stand-in installer does.</summary>
@@ -108,6 +135,13 @@ namespace LANLauncher.Tests
         {
             Get<Button>(owner, button).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>Clicks Quit, which saves without complaint and closes.</summary>
+        protected static void Quit(LauncherForm form)
+        {
+            Assert.Empty(Answer(DialogResult.OK, () => Click(form, "quitButton")));
+            Assert.False(form.Visible);
         }
 
         /// <summary>Writes an executable script at path that appends its name, arguments and folder to log.</summary>
