@@ -57,13 +57,16 @@ namespace LANLauncher.Tests
             }
             Environment.CurrentDirectory = oldFolder;
             Directory.Delete(Folder, true);
+            Registry.LocalMachine.DeleteSubKeyTree(GameKey, false);
+            Registry.LocalMachine.DeleteSubKeyTree(PlainGameKey, false);
             for (int i = keys.Length - 1; i >= 0; i--)
                 if (!hadKey[i])
                     Registry.LocalMachine.DeleteSubKeyTree(keys[i], false);
             for (int i = 0; i < 2; i++)
-                if (installDirs[i] != null)
+                if (hadKey[i == 0 ? 2 : 4])
                     using (var key = Registry.LocalMachine.CreateSubKey(i == 0 ? GameKey : PlainGameKey))
-                        key.SetValue("InstallDir", installDirs[i]);
+                        if (installDirs[i] != null)
+                            key.SetValue("InstallDir", installDirs[i]);
             if (oldSettings != null)
                 File.WriteAllText(SettingsFile, oldSettings);
             for (int i = folders.Length - 1; i >= 0; i--)
