@@ -33,6 +33,13 @@ namespace LANLauncher.Tests
             // A start returns at once while another one holds the mutex. Main never releases it,
             // so this comes before this thread's own starts.
             bool shown = false;
+            bool ShowsLauncher(params string[] args)
+            {
+                shown = false;
+                WhenOpen("LauncherForm", form => { shown = true; form.Close(); }, () => Main(args));
+                return shown;
+            }
+
             using (var held = new ManualResetEvent(false))
             using (var release = new ManualResetEvent(false))
             {
@@ -48,7 +55,7 @@ namespace LANLauncher.Tests
                 });
                 holder.Start();
                 held.WaitOne();
-                WhenOpen("LauncherForm", form => { shown = true; form.Close(); }, () => Main("-SkipPatchCheck"));
+                shown = ShowsLauncher("-SkipPatchCheck");
                 release.Set();
                 holder.Join();
             }
@@ -58,10 +65,8 @@ namespace LANLauncher.Tests
             Main();
             Assert.StartsWith("LANPatcher.exe  in " + Folder, WaitForFile(Log));
 
-            WhenOpen("LauncherForm", form => { shown = true; form.Close(); }, () => Main("-Unknown"));
-            Assert.False(shown);
-            WhenOpen("LauncherForm", form => { shown = true; form.Close(); }, () => Main("-SkipPatchCheck"));
-            Assert.True(shown);
+            Assert.False(ShowsLauncher("-Unknown"));
+            Assert.True(ShowsLauncher("-SkipPatchCheck"));
         }
 
         [Fact]
