@@ -110,7 +110,7 @@ namespace LANLauncher.Tests
             Get<ComboBox>(form, "keyboardComboBox").SelectedItem = "US";
             Click(form, "launchGameButton");
 
-            Assert.Equal("Arguments: -windowed -parentIsLauncher\nWorking folder: " + dir + "\n", WaitForFile(Path.Combine(dir, "LANoire.txt")));
+            Assert.Equal("Arguments: -windowed -parentIsLauncher\nWorking folder: " + dir + "\n", WaitForFile(Path.Combine(dir, "arguments.txt")));
             Assert.StartsWith("LANLauncher.exe -SplashScreen Loading", WaitForFile(Log));
             Assert.False(form.Visible);
             Assert.Contains("Keyboard:US", File.ReadAllText(SettingsFile));
@@ -129,20 +129,31 @@ namespace LANLauncher.Tests
         }
 
         [Fact]
-        public void SplashShowsSavedLanguageAndClosesWithoutGame()
+        public void SplashShowsSavedLanguageAndStaysWhileTheGameRuns()
         {
             SaveSettings("Language:French\n");
 
             var splash = Track(new SplashScreen("Loading"));
             Assert.Equal("(Chargement...)", Get<Label>(splash, "splashScreenMessage").Text);
+            Assert.True(RunSplash(splash) < 2000);
 
+            var game = Process.Start(Path.Combine(InstallGame(), "LANoire.exe"));
+            WaitForFile(Path.Combine(Folder, "arguments.txt"));
+            long shown = RunSplash(Track(new SplashScreen("Loading")));
+            Assert.True(game.WaitForExit(2000));
+            Assert.InRange(shown, 2000, 9000);
+        }
+
+        /// <summary>Runs the splash screen until it closes (at most ten seconds) and returns how long that took.</summary>
+        static long RunSplash(SplashScreen splash)
+        {
             var watch = Stopwatch.StartNew();
             var stop = new System.Windows.Forms.Timer { Interval = 10000 };
             stop.Tick += (s, e) => splash.Close();
             stop.Start();
             Application.Run(splash);
             stop.Dispose();
-            Assert.True(watch.ElapsedMilliseconds < 5000);
+            return watch.ElapsedMilliseconds;
         }
 
         [Fact]
@@ -236,7 +247,7 @@ namespace LANLauncher.Tests
             Directory.CreateDirectory(Documents + @"\L.A. Noire");
             Click(form, "saveFolderButton");
             Assert.StartsWith("explorer.exe ", WaitForFile(Log));
-            Assert.EndsWith("Noire in " + Folder + "\n", WaitForFile(Log));
+            Assert.EndsWith("L.A. Noire in " + Folder + "\n", WaitForFile(Log));
 
             Assert.Equal("Save games", Get<Button>(form, "saveFolderButton").Text);
             Assert.Equal("Website", Get<Button>(form, "rockstarWebsiteButton").Text);

@@ -159,7 +159,7 @@ namespace LANLauncher.Tests
             Assert.Contains("Antialiasing:3\r\n", saved);
             Assert.Contains("Shadow Detail:Performance\r\n", saved);
             Assert.Contains("Command Line:-safe\r\n", saved);
-            Assert.StartsWith("Arguments: -safe -parentIsLauncher\n", WaitForFile(Path.Combine(dir, "LANoire.txt")));
+            Assert.StartsWith("Arguments: -safe -parentIsLauncher\n", WaitForFile(Path.Combine(dir, "arguments.txt")));
         }
 
         [Fact]

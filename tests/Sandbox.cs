@@ -21,11 +21,11 @@ namespace LANLauncher.Tests
     {
         protected const string GameKey = "Software\\Wow6432Node\\Rockstar Games\\L.A. Noire";
         const string PlainGameKey = "Software\\Rockstar Games\\L.A. Noire";
-        static readonly string[] keys = { "Software\\Wow6432Node", "Software\\Wow6432Node\\Rockstar Games", GameKey, "Software\\Rockstar Games", PlainGameKey };
+        static readonly string[] keys = { "Software\\Wow6432Node", Parent(GameKey), GameKey, Parent(PlainGameKey), PlainGameKey };
         protected static readonly string DirectXFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\Microsoft.NET\DirectX for Managed Code";
         protected static readonly string Documents = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         protected static readonly string SettingsFile = Documents + @"\Rockstar Games\L.A. Noire\settings.ini";
-        static readonly string[] folders = { Path.GetDirectoryName(DirectXFolder.Replace('\\', '/')), DirectXFolder, Documents + @"\Rockstar Games", Documents + @"\Rockstar Games\L.A. Noire", Documents + @"\L.A. Noire" };
+        static readonly string[] folders = { Parent(DirectXFolder), DirectXFolder, Parent(Parent(SettingsFile)), Parent(SettingsFile), Documents + "\\L.A. Noire" };
 
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "lanlauncher-" + Guid.NewGuid().ToString("N"));
         readonly string oldFolder = Environment.CurrentDirectory;
@@ -48,6 +48,9 @@ namespace LANLauncher.Tests
 
         public void Dispose()
         {
+            // A stand-in game that is still running would keep the next test's splash screen open.
+            foreach (System.Diagnostics.Process game in System.Diagnostics.Process.GetProcessesByName("LANoire"))
+                game.Kill();
             foreach (Form form in forms)
             {
                 // The launcher never disposes its Options dialog; left to the finalizer, it throws.
@@ -78,6 +81,11 @@ namespace LANLauncher.Tests
                 File.Delete(SettingsFile);
         }
 
+        static string Parent(string path)
+        {
+            return path.Substring(0, path.LastIndexOf('\\'));
+        }
+
         static object InstallDirUnder(string path)
         {
             using (var key = Registry.LocalMachine.OpenSubKey(path))
@@ -87,14 +95,15 @@ namespace LANLauncher.Tests
         protected string Log { get { return Path.Combine(Folder, "started.log"); } }
 
         /// <summary>
-        /// An install folder holding the stand-in game, which writes LANoire.txt there, and a
-        /// launcher that logs its start.
+        /// An install folder holding the stand-in game and its native twin, and a launcher that
+        /// logs its start.
         /// </summary>
         protected string InstallGame()
         {
             string dir = Path.Combine(Folder, "game");
             Directory.CreateDirectory(dir);
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Sandbox).Assembly.Location), "LANoire.exe"), Path.Combine(dir, "LANoire.exe"));
+            foreach (string file in new[] { "LANoire.exe", "LANoire" })
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Sandbox).Assembly.Location), file), Path.Combine(dir, file));
             Script(Path.Combine(dir, "LANLauncher.exe"), Log);
             Install(dir);
             return dir;
