@@ -188,8 +188,8 @@ namespace LANLauncher
             {
                 // Show what options are available but select maximum from those available
                 if (!valueAdded)
-                    aniso.SetSelectedItem(selectedIndex.ToString());
-                aniso.SetDefaultValue(selectedIndex.ToString());
+                    aniso.SetSelectedItem(displayValues[selectedIndex]);
+                aniso.SetDefaultValue(displayValues[selectedIndex]);
             }
         }
 

@@ -261,6 +261,7 @@ namespace LANLauncher
             if (regKeyAppRoot != null)
             {
                 object value = regKeyAppRoot.GetValue("InstallDir");
+                regKeyAppRoot.Close();
                 if (value != null)
                 {
                     gameInstallDir = value.ToString();
@@ -283,6 +284,7 @@ namespace LANLauncher
             if (regKeyAppRoot != null)
             {
                 object value = regKeyAppRoot.GetValue("InstallFolder");
+                regKeyAppRoot.Close();
                 if (value != null)
                 {
                     socialClubInstallDir = value.ToString();
@@ -296,6 +298,8 @@ namespace LANLauncher
         void LocaliseControl(Control _control)
         {
             string tooltip = StringLocaliser.LocaliseString(_control.Name + "_TT");
+            // A key found nowhere comes back as it is: that control has no tooltip.
+            toolTip.SetToolTip(_control, tooltip == _control.Name + "_TT" ? null : tooltip);
             if (_control is ComboBox)
                 return;
             if(_control.Name != "versionLabel")
@@ -378,6 +382,7 @@ namespace LANLauncher
                 {
                     MessageBox.Show(StringLocaliser.LocaliseString("SETUPMISSING"));
                     Close();
+                    return;
                 }
                 //starting info for the setup exe (primary window)
                 ProcessStartInfo primaryStart = new ProcessStartInfo();
@@ -388,8 +393,9 @@ namespace LANLauncher
                 {
                     Process.Start(primaryStart);//start the setup
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 Close();
                 return;
@@ -421,8 +427,9 @@ namespace LANLauncher
                         patchCheckThread.Abort();
                     primaryProcess = Process.Start(primaryStart);				//start the core game
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 // The splash is started only when Process.Start returned a process. It reruns this
                 // launcher from the install folder with the splash arguments. The launcher then

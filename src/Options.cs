@@ -833,7 +833,9 @@ namespace LANLauncher
 
         void LocaliseControl(Control _control)
         {
-            StringLocaliser.LocaliseString(_control.Name + "_TT", false);
+            // "xx" means the table has no tooltip for this control.
+            string tooltip = StringLocaliser.LocaliseString(_control.Name + "_TT", false);
+            toolTip.SetToolTip(_control, tooltip == "xx" ? null : tooltip);
 
             //check for textbox			
             if (_control is TextBox)
@@ -972,6 +974,7 @@ namespace LANLauncher
 
                     // ShowDialog blocks, so matching screens are identified one at a time.
                     idr.ShowDialog();
+                    idr.Dispose();
                 }
             }
         }

@@ -163,8 +163,8 @@ namespace LANLauncher
             else
             {
                 // An empty selection turns the label red and marks the setting invalid until an
-                // item is picked again.
-                Value = "";
+                // item is picked again. The saved Value is kept for RevertValue and AddValue.
+                WorkingValue = "";
                 if (AttachedLabel != null)
                 {
                     AttachedLabel.ForeColor = System.Drawing.Color.Red;
@@ -269,9 +269,10 @@ namespace LANLauncher
                 if (AttachedControl is ComboBox)
                 {
                     ComboBox tempcontrol = (ComboBox)AttachedControl;
-                    // The selection change maps the text back and so also resets WorkingValue.
-                    Value = DefaultValue;
-                    tempcontrol.SelectedItem = StringLocaliser.LocaliseString(Value,true);
+                    // Only the selection and WorkingValue move, as for the other controls. Value
+                    // keeps the saved choice until UpdateValue, so RevertValue can restore it.
+                    WorkingValue = DefaultValue;
+                    tempcontrol.SelectedItem = StringLocaliser.LocaliseString(WorkingValue,true);
                 }
                 else if (AttachedControl is TextBox)
                 {
@@ -351,14 +352,16 @@ namespace LANLauncher
                     }
                 }
             }
-            var resourceReader = new System.Resources.ResourceReader(stream);
             // Every call reopens and scans the whole table in order, and the first matching key
-            // wins.
-            foreach (System.Collections.DictionaryEntry dictionaryEntry in resourceReader)
+            // wins. Disposing the reader closes the stream, on the early return too.
+            using (var resourceReader = new System.Resources.ResourceReader(stream))
             {
-                if (_str == dictionaryEntry.Key.ToString())
+                foreach (System.Collections.DictionaryEntry dictionaryEntry in resourceReader)
                 {
-                    return dictionaryEntry.Value.ToString();
+                    if (_str == dictionaryEntry.Key.ToString())
+                    {
+                        return dictionaryEntry.Value.ToString();
+                    }
                 }
             }
             foreach (var item in LANLauncher.StringLocaliser.manualLocalisations)

@@ -125,6 +125,7 @@ namespace LANLauncher
             }
 
             w.Close();
+            this.SettingsNeedSaved = false;
         }
 
 		public void LocaliseSettings()

@@ -67,6 +67,7 @@ namespace LANLauncher
                             CloseSplashScreen();
                             searchLANoire = false;
                         }
+                        process.Dispose();
                     }
 
                     Thread.Sleep(50);

@@ -92,6 +92,24 @@ namespace LANLauncher.Tests
             Assert.Equal(renderers, lists["directXComboBox"]);
             Assert.Equal(new[] { "Résolution", "Lissage spatial", "Ombres portées", "OK", "Annuler" }, texts);
             Assert.Equal("-safe", commandLine);
+
+            // A card that reaches 8 offers the first two steps and selects the higher one.
+            Microsoft.DirectX.Direct3D.Manager.MaxAnisotropy = 8;
+            try
+            {
+                InOptions(ShowLauncher(), options =>
+                {
+                    lists["afComboBox"] = Items(Box(options, "afComboBox"));
+                    selected["afComboBox"] = Box(options, "afComboBox").SelectedItem;
+                    Click(options, "cancelButton");
+                });
+            }
+            finally
+            {
+                Microsoft.DirectX.Direct3D.Manager.MaxAnisotropy = 16;
+            }
+            Assert.Equal(new[] { "1", "2" }, lists["afComboBox"]);
+            Assert.Equal("2", selected["afComboBox"]);
         }
 
         [Fact]
@@ -203,6 +221,30 @@ namespace LANLauncher.Tests
             Assert.Contains("Antialiasing:0\r\n", saved);
             Assert.Contains("SSAO:YES\r\n", saved);
             Assert.Contains("Command Line:\r\n", saved);
+        }
+
+        [Fact]
+        public void CancelKeepsASavedResolutionThatTheAdapterLacks()
+        {
+            Install(Folder);
+            // Under the README's Xvfb, 1280x1024 fits the first screen only.
+            SaveSettings("Adapter:" + AdapterOn(Screen.AllScreens[1]) + "\nResolution:1280x1024x60\n");
+            var launcher = ShowLauncher();
+            var seen = new List<object>();
+
+            InOptions(launcher, options =>
+            {
+                seen.Add(Box(options, "resolutionComboBox").SelectedItem);
+                Click(options, "cancelButton");
+            });
+            InOptions(launcher, options =>
+            {
+                Box(options, "adapterComboBox").SelectedItem = "Default";
+                seen.Add(Box(options, "resolutionComboBox").SelectedItem);
+                Click(options, "cancelButton");
+            });
+
+            Assert.Equal(new object[] { "800x600x60", "1280x1024x60" }, seen);
         }
 
         [Fact]

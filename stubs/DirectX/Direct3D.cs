@@ -77,9 +77,12 @@ namespace Microsoft.DirectX.Direct3D
     {
         public static readonly AdapterListCollection Adapters = new AdapterListCollection();
 
+        // The maximum anisotropy that the device reports: 16, unless a test stands for a lesser card.
+        public static int MaxAnisotropy = 16;
+
         public static Caps GetDeviceCaps(int adapter, DeviceType deviceType)
         {
-            return new Caps { MaxAnisotropy = 16 };
+            return new Caps { MaxAnisotropy = MaxAnisotropy };
         }
     }
 }
